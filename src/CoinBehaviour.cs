@@ -1,0 +1,94 @@
+using UnityEngine;
+using System.Collections;
+
+public class CoinBehaviour : MonoBehaviour {
+
+	Vector3 position;
+
+	Transform monetka,particle;
+
+	bool collected;
+
+	Vector3 target;
+
+	Vector3 v = Vector3.zero;
+
+	void Start () {
+		
+		target = new Vector3(-4,Random.Range(0.8f,1f)+0.8f,5.1f);
+
+		monetka = transform.FindChild("monetka");
+		particle = transform.FindChild("particle");
+
+	}
+
+	void Update () {
+
+		if(SingletonBehaviour<GameManager>.instance.pause) return;
+
+		monetka.Rotate(Vector3.forward,2);
+
+		if(!collected){
+		
+			position = transform.position;
+			
+			position.y = Mathf.Sin(SingletonBehaviour<GameManager>.instance.gameTime*3.14f)*0.1f + 0.5f;
+			
+			transform.position = position;
+
+		}
+
+		if(transform.position.z < SingletonBehaviour<GameManager>.instance.playerTransform.position.z - 15){
+			
+			Destroy(gameObject);
+			
+		}
+
+	}
+
+	void OnCollisionEnter(Collision other){
+		
+		if(other.gameObject.tag == "Player"){
+			
+			collected = true;
+			
+			StartCoroutine("Collect");
+
+			return;
+
+		}
+
+	}
+
+	IEnumerator Collect(){
+
+		transform.parent = Camera.main.transform;
+
+		collider.enabled = false;
+
+		SingletonBehaviour<GameManager>.instance.AddScore(9 * (SingletonBehaviour<GameManager>.instance.oppositeLane?2:1));
+
+		SingletonBehaviour<SoundManager>.instance.CoinPickUp();
+
+		while (Vector3.Distance(transform.localPosition,target)>0.1f){
+
+			if(!SingletonBehaviour<GameManager>.instance.pause)
+				transform.localPosition = Vector3.SmoothDamp(transform.localPosition,target,ref v,0.15f);
+
+			yield return new WaitForEndOfFrame();
+
+		}
+
+		particle.particleSystem.Play();
+
+		monetka.gameObject.SetActive(false);
+		SingletonBehaviour<BonusManager>.instance.bonusPowerCharge += 0.04f;
+		
+		SingletonBehaviour<GameManager>.instance.coins++;
+
+		yield return new WaitForSeconds(2);
+
+		Destroy(gameObject);
+
+	}
+}

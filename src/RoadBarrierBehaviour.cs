@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class RoadBarrierBehaviour : MonoBehaviour {
+
+	void OnCollisionEnter(Collision collision){
+
+		if(collision.gameObject.name == "player"){
+
+            if (transform.position.x - SingletonBehaviour<GameManager>.instance.playerCarBehaviour.transform.position.x < -0.2f)
+            {
+                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(1, false);
+                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(1, false);
+            }
+            else if (transform.position.x - SingletonBehaviour<GameManager>.instance.playerCarBehaviour.transform.position.x > 0.2f)
+            {
+                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(-1, false);
+                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(-1, false);
+            }
+
+            SingletonBehaviour<GameManager>.instance.playerCarBehaviour.BangedOnSomething(0.5f);
+            SingletonBehaviour<GameManager>.instance.DamagePlayer(0.1f, true);
+		}
+
+	}
+
+}
