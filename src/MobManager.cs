@@ -70,7 +70,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
 
     }
 
-    float TrackToX(int track){
+    public static float TrackToX(int track){
 
         switch (track)
         {

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ArrowButton : MonoBehaviour {
+
+	public int direction;
+
+	void OnPress(bool isDown){
+
+		SingletonBehaviour<PlayerInput>.instance.buttonDirection = isDown ? direction : 0;
+
+	}
+}
