@@ -22,6 +22,7 @@ public static class Program {
 		Engine.levels.Add(new KeyValuePair<string, Action>("main menu", MainMenu));
 		Engine.levels.Add(new KeyValuePair<string, Action>("game", Game));
 		Engine.Load(0);
+		Engine.Frame(frame);
 	}
 
 	public static string Run(string line){

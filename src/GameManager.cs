@@ -112,6 +112,9 @@ public class GameManager : SingletonBehaviour<GameManager>{
 	void Awake(){
 
 		carIndex = PlayerPrefs.GetInt("car",0);
+		doublescore = PlayerPrefs.GetInt("p",-1) == 0;
+		shield = PlayerPrefs.GetInt("p",-1) == 1;
+		nitroboost = PlayerPrefs.GetInt("p",-1) == 2;
 
         GameObject prefab = (GameObject)Instantiate(carPrefabs[carIndex], Vector3.back * 4950, Quaternion.identity);
         prefab.name = "player";
@@ -130,6 +133,8 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 
 		gameEnded = false;
+
+		if(nitroboost) playerCarBehaviour.StartTurbo();
 
 		AdMobController.HideBanner ();
 	}
@@ -164,7 +169,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
         if (lastScoreAddTimestamp + 0.25f < Time.time)
         {
-            fScore += 0.5f * speedMultiplier * speedMultiplier * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * (oppositeLaneDuration > 1 ? 2 : 1);
+            fScore += 0.5f * speedMultiplier * speedMultiplier * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * (oppositeLaneDuration > 1 ? 2 : 1) * (doublescore ? 2 : 1);
             lastScoreAddTimestamp = Time.time;
         }
 
@@ -206,6 +211,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 		PlayerPrefs.SetInt("lg", coins);
 		PlayerPrefs.SetInt("tg", PlayerPrefs.GetInt("tg", 0)+coins);
 		gameEnded = true;
+		AdMobController.showGameOverAd();
 		Application.LoadLevel("main menu");
 	}
 

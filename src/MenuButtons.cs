@@ -43,12 +43,15 @@ public class MenuButtons : MonoBehaviour
 			break;
 		case ButtonType.shield:
 			shopPanel.SelectPowerup(1);
+			shopPanel.UpdatePowerupSelection();
 			break;
 		case ButtonType.boost:
 			shopPanel.SelectPowerup(2);
+			shopPanel.UpdatePowerupSelection();
 			break;
 		case ButtonType.doublescore:
 			shopPanel.SelectPowerup(0);
+			shopPanel.UpdatePowerupSelection();
 			break;
 		case ButtonType.car0:
 			if(selectedCar!=0){

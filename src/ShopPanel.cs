@@ -75,6 +75,7 @@ public class ShopPanel : SingletonBehaviour<ShopPanel> {
 				powerups[i].transform.FindChild("OFF").gameObject.SetActive(true);
 			}
 			selectedPowerup = -1;
+			PlayerPrefs.SetInt("p", -1);
 			
 		}
 	}
