@@ -150,7 +150,8 @@ public static class Program {
 		menu.soundOff = New("off", sound);
 		Button<HideMeAfterClick>("freecoins", main);
 		Button<ButtonVideos>("video", main);
-		Button("restore", main, plugins, "RestorePurchases");
+		// The store that runs: after a reload, the one kept from the first load.
+		Button("restore", main, ((Component)UnityEngine.Object.FindObjectOfType(typeof(ShopController))).gameObject, "RestorePurchases");
 		Add<RevivesHuehue>(main).text = Label("revives", main);
 
 		GameObject shop = New("shoppanel", ui);
@@ -248,7 +249,7 @@ public static class Program {
 		generate.coinGenerationPresets = new Transform[2];
 		for (int p = 0; p < 2; p++){
 			generate.coinGenerationPresets[p] = New("preset" + p, road).transform;
-			for (int i = 0; i < 6; i++) New("spot", generate.coinGenerationPresets[p].gameObject, MobManager.TrackToX(2 + p * (i % 2)), -4940 + 4 * i);
+			for (int i = 0; i < 6; i++) New("spot", generate.coinGenerationPresets[p].gameObject, MobManager.TrackToX(2 + p * (i % 2)), -4905 + 4 * i);
 		}
 		Add<RoadBarrierBehaviour>(Box("barrier", road, -3.3f, -4925, new Vector3(1.2f, 1, 0.5f)));
 		Add<RoadBarrierBehaviour>(Box("barrier", road, 3.3f, -4925, new Vector3(1.2f, 1, 0.5f)));
