@@ -23,7 +23,10 @@ public static class VungleAndroid {
 		started = true;
 	}
 
-	public static bool isVideoAvailable(){ return started; }
+	public static bool isVideoAvailable(){
+		Debug.Log("VungleAndroid.isVideoAvailable " + started);
+		return started;
+	}
 
 	public static void displayAdvert(){
 		Debug.Log("VungleAndroid.displayAdvert");

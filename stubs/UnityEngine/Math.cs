@@ -37,8 +37,6 @@ namespace UnityEngine {
 			velocity = (velocity - omega * temp) * decay;
 			return target + (change + temp) * decay;
 		}
-
-		public override string ToString(){ return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
 	public struct Vector2 {

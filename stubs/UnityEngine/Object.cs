@@ -214,9 +214,7 @@ namespace UnityEngine {
 	public class MeshRenderer : Behaviour { }
 
 	public class ParticleSystem : Component {
-		public bool isPlaying;
-
-		public void Play(){ isPlaying = true; }
+		public void Play(){ }
 	}
 
 	public class AudioSource : Component {
