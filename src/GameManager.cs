@@ -160,14 +160,14 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
         if (StraightEndlessGenerator.XTrack(playerTransform.position.x) < 16)
         {
-            oppositeLaneDuration += Time.deltaTime;
+            if(!pause) oppositeLaneDuration += Time.deltaTime;
         }
         else
         {
             oppositeLaneDuration = 0;
         }
 
-        if (lastScoreAddTimestamp + 0.25f < Time.time)
+        if (!pause && lastScoreAddTimestamp + 0.25f < Time.time)
         {
             fScore += 0.5f * speedMultiplier * speedMultiplier * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * (oppositeLaneDuration > 1 ? 2 : 1) * (doublescore ? 2 : 1);
             lastScoreAddTimestamp = Time.time;

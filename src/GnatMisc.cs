@@ -15,7 +15,7 @@ public static class GnatMisc{
 	public static int NextExcluding(this System.Random rand, int maxValue, int excluding)
 	{
 		int result = random.Next(maxValue - 1);
-		if (result == excluding)
+		if (result >= excluding)
 			result += 1;
 		
 		return result;
@@ -30,8 +30,8 @@ public static class GnatMisc{
 		// number of values left
 		int result = random.Next(maxValue - excluding.Count());
 		
-		while (excluding.Contains(result))
-			result += 1;
+		foreach (int e in excluding.OrderBy(x => x))
+			if (e <= result) result += 1;
 		
 		return result;
 	}
@@ -41,7 +41,7 @@ public static class GnatMisc{
             T[] retVal = sequence.ToArray();
             for (int i = 0; i < retVal.Length - 1; i++)
             {
-                int j = random.Next(i + 1, retVal.Length);
+                int j = random.Next(i, retVal.Length);
                 T swap = retVal[i];
                 retVal[i] = retVal[j];
                 retVal[j] = swap;

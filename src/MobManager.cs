@@ -130,7 +130,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
 			lastGenerationSpacestamp = SingletonBehaviour<GameManager>.instance.playerTransform.position.z + 40;
 
             chosenLanes.Enqueue(GnatMisc.random.Next(4));
-            for (int i = 0; i < 0 + GnatMisc.random.Next(2) + (GnatMisc.random.Next(10)<3?1:0); i++)
+            for (int i = 0, n = GnatMisc.random.Next(2) + (GnatMisc.random.Next(10)<3?1:0); i < n; i++)
             {
                 chosenLanes.Enqueue(GnatMisc.NextExcluding(GnatMisc.random, 4, chosenLanes));
             }
@@ -155,7 +155,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
                     }
                     else
                     {
-                        wavesWithoutCars--;
+                        if (chosenLanes.Count == 0) wavesWithoutCars--;
                     }
             
             }

@@ -29,7 +29,7 @@ public class VungleController : SingletonBehaviour<VungleController>
 		{
 			Debug.Log("Showin Vungle AD");
 			//Incentivize user for watching ad
-			PlayerPrefs.SetInt("tg", PlayerPrefs.GetInt("tg", 0) + 500);
+			PlayerPrefs.SetInt("tg", PlayerPrefs.GetInt("tg", 0) + amount);
 			VungleAndroid.displayAdvert();
 		}
 	}

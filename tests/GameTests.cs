@@ -117,8 +117,10 @@ public class GameTests {
 		Race();
 		Assert.Contains("panels: pause |", Run("key Escape"));
 		float z = player.position.z;
+		int score = game.score;
 		Run("wait 1");
 		Assert.Equal(z, player.position.z);
+		Assert.Equal(score, game.score);
 	}
 
 	[Fact]
