@@ -88,9 +88,7 @@ public class AdMobController : SingletonBehaviour<AdMobController>
 	//Retorna si el Interstitial esta Ready o no (True/False)
 	public bool IsInterstitialReady()
 	{
-		bool result=AdMobAndroid.isInterstitalReady();
-		
-		return result;
+		return AdMobAndroid.isInterstitalReady();
 	}
 
 	//Muestra el Interstitial actual
