@@ -181,12 +181,12 @@ public class GameManager : SingletonBehaviour<GameManager>{
 		Time.timeScale = 0.02f;
 		Time.fixedDeltaTime *= Time.timeScale;
 		SingletonBehaviour<SoundManager>.instance.PlayDeathSound();
-		float speed = 0.09f;
+		float cameraSpeed = 0.09f;
 		
 		for(int m=0;m<40;m++){
             SingletonBehaviour<StraightEndlessCamera>.instance.enabled = false;
-            SingletonBehaviour<StraightEndlessCamera>.instance.transform.position += Vector3.forward*speed;
-			speed*=0.96f;
+            SingletonBehaviour<StraightEndlessCamera>.instance.transform.position += Vector3.forward*cameraSpeed;
+			cameraSpeed*=0.96f;
 			yield return new WaitForFixedUpdate();
 		}
 
