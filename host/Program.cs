@@ -65,8 +65,8 @@ public static class Program {
 		string screen = Application.loadedLevelName + " | panels:" + string.Concat(panels.Where(p => p.activeInHierarchy).Select(p => " " + p.name))
 			+ " | labels:" + string.Concat(UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Select(l => " " + l.name + "=" + l.text));
 		if (Application.loadedLevelName != "game") return screen;
-		GameManager game = SingletonBehaviour<GameManager>.instance;
-		BonusManager bonus = SingletonBehaviour<BonusManager>.instance;
+		GameManager game = GameManager.instance;
+		BonusManager bonus = BonusManager.instance;
 		return screen + string.Format(CultureInfo.InvariantCulture, " | score {0} hp {1:F2} coins {2} lane {3} traffic {4} lives {5} nukes {6} nitros {7} bonus charge {8:F2}",
 			game.score, game.playerHP, game.coins, game.playerCarBehaviour.track, MobBehaviour.activeMobs.Count, bonus.livesNumber, bonus.nukesNumber, bonus.nitrosNumber, bonus.bonusPowerCharge);
 	}

@@ -6,7 +6,7 @@ public class ArrowButton : MonoBehaviour {
 
 	void OnPress(bool isDown){
 
-		SingletonBehaviour<PlayerInput>.instance.buttonDirection = isDown ? direction : 0;
+		PlayerInput.instance.buttonDirection = isDown ? direction : 0;
 
 	}
 }

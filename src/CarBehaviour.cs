@@ -25,11 +25,11 @@ public class CarBehaviour : MonoBehaviour {
 
 	void FixedUpdate(){
 
-		if(SingletonBehaviour<GameManager>.instance.pause) return;
+		if(GameManager.instance.pause) return;
 
 		Vector3 position = rigidbody.position;
 
-		position.z += SingletonBehaviour<GameManager>.instance.speed * SingletonBehaviour<GameManager>.instance.speedMultiplier * speedMultipler * Time.fixedDeltaTime;
+		position.z += GameManager.instance.speed * GameManager.instance.speedMultiplier * speedMultipler * Time.fixedDeltaTime;
 		position.x = Mathf.MoveTowards(position.x, MobManager.TrackToX(track), sideSpeed * Time.fixedDeltaTime);
 
 		rigidbody.MovePosition(position);
@@ -60,7 +60,7 @@ public class CarBehaviour : MonoBehaviour {
 
 		if(collision.gameObject.GetComponent<MobBehaviour>() != null){
 
-			SingletonBehaviour<GameManager>.instance.DamagePlayer(0.2f, true);
+			GameManager.instance.DamagePlayer(0.2f, true);
 			BangedOnSomething(0.3f);
 
 		}

@@ -24,7 +24,7 @@ public class CoinBehaviour : MonoBehaviour {
 
 	void Update () {
 
-		if(SingletonBehaviour<GameManager>.instance.pause) return;
+		if(GameManager.instance.pause) return;
 
 		monetka.Rotate(Vector3.forward,2);
 
@@ -32,13 +32,13 @@ public class CoinBehaviour : MonoBehaviour {
 		
 			position = transform.position;
 			
-			position.y = Mathf.Sin(SingletonBehaviour<GameManager>.instance.gameTime*3.14f)*0.1f + 0.5f;
+			position.y = Mathf.Sin(GameManager.instance.gameTime*3.14f)*0.1f + 0.5f;
 			
 			transform.position = position;
 
 		}
 
-		if(transform.position.z < SingletonBehaviour<GameManager>.instance.playerTransform.position.z - 15){
+		if(transform.position.z < GameManager.instance.playerTransform.position.z - 15){
 			
 			Destroy(gameObject);
 			
@@ -66,13 +66,13 @@ public class CoinBehaviour : MonoBehaviour {
 
 		collider.enabled = false;
 
-		SingletonBehaviour<GameManager>.instance.AddScore(9 * (SingletonBehaviour<GameManager>.instance.oppositeLane?2:1));
+		GameManager.instance.AddScore(9 * (GameManager.instance.oppositeLane?2:1));
 
-		SingletonBehaviour<SoundManager>.instance.CoinPickUp();
+		SoundManager.instance.CoinPickUp();
 
 		while (Vector3.Distance(transform.localPosition,target)>0.1f){
 
-			if(!SingletonBehaviour<GameManager>.instance.pause)
+			if(!GameManager.instance.pause)
 				transform.localPosition = Vector3.SmoothDamp(transform.localPosition,target,ref v,0.15f);
 
 			yield return new WaitForEndOfFrame();
@@ -82,9 +82,9 @@ public class CoinBehaviour : MonoBehaviour {
 		particle.particleSystem.Play();
 
 		monetka.gameObject.SetActive(false);
-		SingletonBehaviour<BonusManager>.instance.bonusPowerCharge += 0.04f;
+		BonusManager.instance.bonusPowerCharge += 0.04f;
 		
-		SingletonBehaviour<GameManager>.instance.coins++;
+		GameManager.instance.coins++;
 
 		yield return new WaitForSeconds(2);
 

@@ -21,8 +21,8 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 	public int livesCount{
 
-		get{return SingletonBehaviour<BonusManager>.instance.livesNumber;}
-		set{SingletonBehaviour<BonusManager>.instance.livesNumber = value;}
+		get{return BonusManager.instance.livesNumber;}
+		set{BonusManager.instance.livesNumber = value;}
 
 	}
 	public int nitroCount;
@@ -82,7 +82,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 		pause = false;
 
-		SingletonBehaviour<StraightEndlessCamera>.instance.enabled = true;
+		StraightEndlessCamera.instance.enabled = true;
 
 		Time.fixedDeltaTime = 0.02f;
 		Time.timeScale = 1f;
@@ -90,7 +90,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 		
 		StopCoroutine("End");
 		respawnReady = false;
-        SingletonBehaviour<HUD>.instance.reviveButton.SetActive(false);
+        HUD.instance.reviveButton.SetActive(false);
 		for(int i = 0;i<12;i++){
 
 			yield return new WaitForSeconds(0.1f);
@@ -121,7 +121,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
         playerCarBehaviour = prefab.GetComponent<CarBehaviour>();
 		playerTransform = prefab.transform;
 
-		SingletonBehaviour<StraightEndlessCamera>.instance.target = prefab.rigidbody;
+		StraightEndlessCamera.instance.target = prefab.rigidbody;
 
 		speed += carIndex;
 		playerHP = (carIndex + 2) * 0.2f;
@@ -129,7 +129,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 	void Start(){
 		
-		SingletonBehaviour<StraightEndlessCamera>.instance.target = playerCarBehaviour.rigidbody;
+		StraightEndlessCamera.instance.target = playerCarBehaviour.rigidbody;
 
 
 		gameEnded = false;
@@ -143,11 +143,11 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 		if(Input.GetKeyDown(KeyCode.Escape)){
 
-			SingletonBehaviour<GameManager>.instance.pause = true;
+			GameManager.instance.pause = true;
 			
-			SingletonBehaviour<HUD>.instance.pause.gameObject.SetActive(true);
+			HUD.instance.pause.gameObject.SetActive(true);
 
-			SingletonBehaviour<HUD>.instance.hud.gameObject.SetActive(false);
+			HUD.instance.hud.gameObject.SetActive(false);
 
 		}
 
@@ -180,12 +180,12 @@ public class GameManager : SingletonBehaviour<GameManager>{
 	IEnumerator End(){
 		Time.timeScale = 0.02f;
 		Time.fixedDeltaTime *= Time.timeScale;
-		SingletonBehaviour<SoundManager>.instance.PlayDeathSound();
+		SoundManager.instance.PlayDeathSound();
 		float cameraSpeed = 0.09f;
 		
 		for(int m=0;m<40;m++){
-            SingletonBehaviour<StraightEndlessCamera>.instance.enabled = false;
-            SingletonBehaviour<StraightEndlessCamera>.instance.transform.position += Vector3.forward*cameraSpeed;
+            StraightEndlessCamera.instance.enabled = false;
+            StraightEndlessCamera.instance.transform.position += Vector3.forward*cameraSpeed;
 			cameraSpeed*=0.96f;
 			yield return new WaitForFixedUpdate();
 		}
@@ -197,8 +197,8 @@ public class GameManager : SingletonBehaviour<GameManager>{
 
 		for(int m=3;m>=0;m--){
 			if(livesCount == 0) break;
-			SingletonBehaviour<HUD>.instance.reviveButton.SetActive(true);
-            SingletonBehaviour<HUD>.instance.reviveText.text = m.ToString();
+			HUD.instance.reviveButton.SetActive(true);
+            HUD.instance.reviveText.text = m.ToString();
 			yield return new WaitForSeconds(1f*Time.timeScale);
 		}
 
@@ -222,7 +222,7 @@ public class GameManager : SingletonBehaviour<GameManager>{
 			playerHP = Mathf.Clamp01 (playerHP -Mathf.Abs(amount / (shield?2:1)));
 
 			if(playerHP>0)
-				SingletonBehaviour<SoundManager>.instance.PlayHitSound();
+				SoundManager.instance.PlayHitSound();
 
 			lastDamageTimestamp = Time.time;
 

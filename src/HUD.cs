@@ -23,7 +23,7 @@ public class HUD : SingletonBehaviour<HUD> {
 
 		for(int i=0;i<powerupIcons.Length;i++){
 
-			powerupIcons[i].SetActive(i == SingletonBehaviour<BonusManager>.instance.currentBonus);
+			powerupIcons[i].SetActive(i == BonusManager.instance.currentBonus);
 
 		}
 

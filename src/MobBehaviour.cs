@@ -61,7 +61,7 @@ public class MobBehaviour : MonoBehaviour {
 	
 	void FixedUpdate () {
 
-        if (SingletonBehaviour<GameManager>.instance.pause) return;
+        if (GameManager.instance.pause) return;
 
         position = rigidbody.position;
 
@@ -69,7 +69,7 @@ public class MobBehaviour : MonoBehaviour {
 
 		rigidbody.MovePosition(position);
 
-		if(transform.position.z < SingletonBehaviour<GameManager>.instance.playerTransform.position.z - 15){
+		if(transform.position.z < GameManager.instance.playerTransform.position.z - 15){
 				
 			Destroy(gameObject);
 				
@@ -90,7 +90,7 @@ public class MobBehaviour : MonoBehaviour {
 		enabled = false;
 		transform.FindChild("exp").particleSystem.Play();
 
-		if(SingletonBehaviour<SoundManager>.instance.sound)
+		if(SoundManager.instance.sound)
 		GetComponent<AudioSource>().Play();
 
 		foreach(MeshRenderer mr in transform.GetComponentsInChildren<MeshRenderer>()){
@@ -113,13 +113,13 @@ public class MobBehaviour : MonoBehaviour {
 
 	public static void NukeMobs(){
 
-		SingletonBehaviour<MobManager>.instance.DelayGeneration(10);
+		MobManager.instance.DelayGeneration(10);
 
 		foreach(GameObject g in activeMobs){
 
-			if(g.transform.position.z > SingletonBehaviour<GameManager>.instance.playerTransform.position.z){
+			if(g.transform.position.z > GameManager.instance.playerTransform.position.z){
 
-				g.GetComponent<MobBehaviour>().DestroyMe(Vector3.Distance(g.transform.position, SingletonBehaviour<GameManager>.instance.playerTransform.position) * (g.transform.position.x < 0 ? 0.005f :0.02f));
+				g.GetComponent<MobBehaviour>().DestroyMe(Vector3.Distance(g.transform.position, GameManager.instance.playerTransform.position) * (g.transform.position.x < 0 ? 0.005f :0.02f));
 
 			}
 

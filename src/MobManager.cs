@@ -44,8 +44,8 @@ public class MobManager : SingletonBehaviour<MobManager> {
 
 	int sign_;
 
-	float acceleration{get{return SingletonBehaviour<GameManager>.instance.acceleration;}}
-	float speed{get{return SingletonBehaviour<GameManager>.instance.speed;}}
+	float acceleration{get{return GameManager.instance.acceleration;}}
+	float speed{get{return GameManager.instance.speed;}}
 
     System.Random random{get{return GnatMisc.random;}}
 
@@ -56,7 +56,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
 
     void Start(){
 
-        lastGenerationSpacestamp = SingletonBehaviour<GameManager>.instance.playerTransform.position.z+50;
+        lastGenerationSpacestamp = GameManager.instance.playerTransform.position.z+50;
 
         transform.position = Vector3.zero;
         transform.rotation = Quaternion.identity;
@@ -122,12 +122,12 @@ public class MobManager : SingletonBehaviour<MobManager> {
 
 	void FixedUpdate () {
 
-		if(SingletonBehaviour<GameManager>.instance.pause) return;
+		if(GameManager.instance.pause) return;
 
-		if(lastGenerationSpacestamp+generationSpaceStep < SingletonBehaviour<GameManager>.instance.playerTransform.position.z + 40)
+		if(lastGenerationSpacestamp+generationSpaceStep < GameManager.instance.playerTransform.position.z + 40)
         {
 
-			lastGenerationSpacestamp = SingletonBehaviour<GameManager>.instance.playerTransform.position.z + 40;
+			lastGenerationSpacestamp = GameManager.instance.playerTransform.position.z + 40;
 
             chosenLanes.Enqueue(GnatMisc.random.Next(4));
             for (int i = 0, n = GnatMisc.random.Next(2) + (GnatMisc.random.Next(10)<3?1:0); i < n; i++)
@@ -142,12 +142,12 @@ public class MobManager : SingletonBehaviour<MobManager> {
 			    int track = chosenLanes.Peek();
 
                 Vector3 position = new Vector3(TrackToX(chosenLanes.Dequeue()) + (float) (random.NextDouble() * 0.8f - 0.4f), 0,
-                    SingletonBehaviour<GameManager>.instance.playerTransform.position.z + 70);
+                    GameManager.instance.playerTransform.position.z + 70);
 
                     if (wavesWithoutCars == 0)
                     {
                         GameObject newMob = (GameObject) Instantiate(GetRandomMob().mobPrefab, position, Quaternion.Euler(0, 90 * (1 - sign), 0));
-                        newMob.AddComponent<MobBehaviour>().speed = SingletonBehaviour<GameManager>.instance.speed * SingletonBehaviour<MobManager>.instance.ratios[track] * sign;
+                        newMob.AddComponent<MobBehaviour>().speed = GameManager.instance.speed * MobManager.instance.ratios[track] * sign;
 
 						GameObject go = (GameObject)Instantiate (explosion, position, Quaternion.identity);
 						go.transform.parent = newMob.transform;

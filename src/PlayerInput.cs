@@ -23,7 +23,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 	
 	CarBehaviour carBehaviour
 	{
-		get{return SingletonBehaviour<GameManager>.instance.playerCarBehaviour;	}
+		get{return GameManager.instance.playerCarBehaviour;	}
 	}
 
 
@@ -75,7 +75,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 
 		minTick = steering*0.02f + (1-0.035f);
 
-        if (SingletonBehaviour<GameManager>.instance.playerCarBehaviour == null) return;
+        if (GameManager.instance.playerCarBehaviour == null) return;
 
 		Vector3 v = Input.acceleration;
 
@@ -83,7 +83,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 		v.x = - v.y;
 		v.y = temmp;
 
-        SingletonBehaviour<GameManager>.instance.speedMultiplier = Mathf.Lerp(SingletonBehaviour<GameManager>.instance.speedMultiplier, Mathf.Clamp(-Input.acceleration.z * 1.5f, 0.675f, vMax), Time.deltaTime * speedChangeResponsiveness);
+        GameManager.instance.speedMultiplier = Mathf.Lerp(GameManager.instance.speedMultiplier, Mathf.Clamp(-Input.acceleration.z * 1.5f, 0.675f, vMax), Time.deltaTime * speedChangeResponsiveness);
 
 		if(steeringMode == 0){
 
@@ -141,7 +141,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 		else{
 
 
-			_horizontal = -Mathf.Clamp(SingletonBehaviour<TouchSteering>.instance.steerValue,-minTick,minTick);
+			_horizontal = -Mathf.Clamp(TouchSteering.instance.steerValue,-minTick,minTick);
 
 			if(Time.time - lastTick > 1f-(Mathf.Abs(_horizontal)) && Mathf.Abs(_horizontal)>0.1f)
 			{

@@ -6,19 +6,19 @@ public class RoadBarrierBehaviour : MonoBehaviour {
 
 		if(collision.gameObject.name == "player"){
 
-            if (transform.position.x - SingletonBehaviour<GameManager>.instance.playerCarBehaviour.transform.position.x < -0.2f)
+            if (transform.position.x - GameManager.instance.playerCarBehaviour.transform.position.x < -0.2f)
             {
-                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(1, false);
-                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(1, false);
+                GameManager.instance.playerCarBehaviour.ChangeTrack(1, false);
+                GameManager.instance.playerCarBehaviour.ChangeTrack(1, false);
             }
-            else if (transform.position.x - SingletonBehaviour<GameManager>.instance.playerCarBehaviour.transform.position.x > 0.2f)
+            else if (transform.position.x - GameManager.instance.playerCarBehaviour.transform.position.x > 0.2f)
             {
-                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(-1, false);
-                SingletonBehaviour<GameManager>.instance.playerCarBehaviour.ChangeTrack(-1, false);
+                GameManager.instance.playerCarBehaviour.ChangeTrack(-1, false);
+                GameManager.instance.playerCarBehaviour.ChangeTrack(-1, false);
             }
 
-            SingletonBehaviour<GameManager>.instance.playerCarBehaviour.BangedOnSomething(0.5f);
-            SingletonBehaviour<GameManager>.instance.DamagePlayer(0.1f, true);
+            GameManager.instance.playerCarBehaviour.BangedOnSomething(0.5f);
+            GameManager.instance.DamagePlayer(0.1f, true);
 		}
 
 	}

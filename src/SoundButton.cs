@@ -27,8 +27,8 @@ public class SoundButton : MonoBehaviour {
 
 		}
 		
-		SingletonBehaviour<PanelMenu>.instance.UpdateButtons();
-		SingletonBehaviour<MusicManager>.instance.Refresh();
+		PanelMenu.instance.UpdateButtons();
+		MusicManager.instance.Refresh();
 	}
 
 	void OnPress(bool isDown){
@@ -58,8 +58,8 @@ public class SoundButton : MonoBehaviour {
 
 			}
 
-			SingletonBehaviour<PanelMenu>.instance.UpdateButtons();
-			SingletonBehaviour<MusicManager>.instance.Refresh();
+			PanelMenu.instance.UpdateButtons();
+			MusicManager.instance.Refresh();
 		}
 	}
 }

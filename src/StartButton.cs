@@ -6,7 +6,7 @@ public class StartButton : MonoBehaviour {
 
 		if(isDown){
 
-			SingletonBehaviour<PanelSwitcher>.instance.ShowPanel(5);
+			PanelSwitcher.instance.ShowPanel(5);
 			
 		}
 	}

@@ -7,7 +7,7 @@ public class UpgradeCarButton : MonoBehaviour {
 
 		if(isDown){
 			
-			SingletonBehaviour<PanelSwitcher>.instance.ShowPanel("upgrade");
+			PanelSwitcher.instance.ShowPanel("upgrade");
 			
 		}
 		

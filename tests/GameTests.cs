@@ -45,7 +45,7 @@ public class GameTests {
 		Assert.Contains("lane 3", Run("press right", "wait 0.1", "release right", "wait 0.5"));
 		Race("tap start", "tap wheel");
 		Assert.Contains("lane 3", Run("drag wheel 100", "wait 0.1", "release wheel"));
-		Assert.Equal(0, SingletonBehaviour<TouchSteering>.instance.steerValue);
+		Assert.Equal(0, TouchSteering.instance.steerValue);
 	}
 
 	[Fact]

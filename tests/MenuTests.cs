@@ -23,10 +23,10 @@ public class MenuTests {
 		Assert.Equal(0, PlayerPrefs.GetInt("sound", 1));
 		Assert.All(GameObject.Find("UI Root").transform.GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(0, s.volume));
 		Assert.True(Shown("off") && !Shown("on"));
-		Assert.Equal(0, SingletonBehaviour<MusicManager>.instance.GetComponent<AudioSource>().volume);
+		Assert.Equal(0, MusicManager.instance.GetComponent<AudioSource>().volume);
 		Run("tap sound");
 		Assert.True(Shown("on") && !Shown("off"));
-		Assert.Equal(0.5f, SingletonBehaviour<MusicManager>.instance.GetComponent<AudioSource>().volume);
+		Assert.Equal(0.5f, MusicManager.instance.GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]

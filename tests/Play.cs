@@ -42,8 +42,8 @@ public static class Play {
 		return Application.loadedLevelName;
 	}
 
-	public static GameManager game { get { return SingletonBehaviour<GameManager>.instance; } }
-	public static BonusManager bonus { get { return SingletonBehaviour<BonusManager>.instance; } }
+	public static GameManager game { get { return GameManager.instance; } }
+	public static BonusManager bonus { get { return BonusManager.instance; } }
 	public static bool Shown(string name){ return GameObject.Find(name) != null; }
 	public static bool Played(string name){ return GameObject.Find(name).GetComponent<AudioSource>().isPlaying; }
 }

@@ -34,7 +34,7 @@ public class GameRuleTests {
 	[Fact]
 	public void MobsAreChosenByWeight(){
 		Play.Race();
-		MobManager mobs = SingletonBehaviour<MobManager>.instance;
+		MobManager mobs = MobManager.instance;
 		System.Reflection.MethodInfo choose = typeof(MobManager).GetMethod("GetRandomMob", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		int first = Enumerable.Range(0, 300).Count(i => choose.Invoke(mobs, null) == mobs.mobs[0]);
 		Assert.InRange(first, 50, 130);
